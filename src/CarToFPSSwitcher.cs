@@ -33,8 +33,8 @@ public class CarToFPSSwitcher : MonoBehaviour
         carEnterButton.SetActive(false);
     }
     /// <summary>
-    /// Once the battery is found, this enters the car and completes objective 5. Before that, it
-    /// completes objective 3 and reveals the battery.
+    /// Once the battery is found, this enters the car and completes objective 5. Before that, the
+    /// first press completes objective 3 and reveals the battery.
     /// </summary>
     public void OnCarEnterBtnFn()
     {
@@ -64,10 +64,9 @@ public class CarToFPSSwitcher : MonoBehaviour
                 GameObject.Find("Player Character Model(Clone)").SetActive(false);
             }
         }
-        else
+        else if (!firstReached)
         {
-            // Records that the jeep was reached without the battery. This branch runs on every
-            // press until isBatteryFound is set.
+            // Records that the jeep was reached without the battery, so objective 3 completes once.
             firstReached = true;
             GameController.instance.battery.SetActive(true);
             GameController.instance.Objective3Complete();

@@ -269,8 +269,7 @@ public class GameController : MonoBehaviour
         UIController.instance.cashText.text = GameConfiguration.GetIntegerGameKeyValue(GameConfiguration.gameCashKey).ToString();
     }
     /// <summary>
-    /// Skipping cutscene 1 also runs its end logic. Skipping scene 2 or 3 only hides the clip, so
-    /// their loopPointReached handlers never fire and their follow-up steps do not run.
+    /// Skipping a cutscene runs its end logic, as the end of its clip does.
     /// </summary>
     public void OnClickSkipBtn()
     {
@@ -282,10 +281,12 @@ public class GameController : MonoBehaviour
         else if (scene == 2)
         {
             clip2.SetActive(false);
+            FindObjectOfType<GirlBehaviour>().CutScene2Actions(null);
         }
         else if (scene ==3)
         {
             clip3.SetActive(false);
+            FindObjectOfType<LastMission>().OnEnd(null);
         }
         cutScenesCanvas.SetActive(false);
     }

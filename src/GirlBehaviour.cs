@@ -17,8 +17,8 @@ public class GirlBehaviour : MonoBehaviour
             // scene tells the skip button which clip is playing.
             GameController.instance.scene = 2;
             GameController.instance.cutScenesCanvas.SetActive(true);
-            // A handler is added on every Player entry, so re-entering before the clip ends
-            // subscribes it again.
+            // Re-entering before the clip ends must not subscribe the handler twice.
+            GameController.instance.clip2.GetComponent<UnityEngine.Video.VideoPlayer>().loopPointReached -= CutScene2Actions;
             GameController.instance.clip2.GetComponent<UnityEngine.Video.VideoPlayer>().loopPointReached += CutScene2Actions;
           
         }

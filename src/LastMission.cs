@@ -14,6 +14,7 @@ public class LastMission : MonoBehaviour
             GameController.instance.clip3.SetActive(true);
             GameController.instance.scene = 3;
             GameController.instance.cutScenesCanvas.SetActive(true);
+            GameController.instance.clip3.GetComponent<UnityEngine.Video.VideoPlayer>().loopPointReached -= OnEnd;
             GameController.instance.clip3.GetComponent<UnityEngine.Video.VideoPlayer>().loopPointReached += OnEnd;
             
         }

@@ -47,8 +47,8 @@ public class UIController : MonoBehaviour
         pausePanel.SetActive(false);
     }
     /// <summary>
-    /// Restores timeScale so later timed steps run. The loading screen is shown here but no scene
-    /// is loaded.
+    /// Restores timeScale so later timed steps run, shows the loading screen and loads the main
+    /// menu, build index 1.
     /// </summary>
     public void OnClickMainMenuBtn()
     {
@@ -56,6 +56,7 @@ public class UIController : MonoBehaviour
         pausePanel.SetActive(true);
         IntegrationManager.Instance.AdsPlacement(eventcall.Exit);
         loadingScreen.SetActive(true);
+        SceneManager.LoadScene(1);
         Analytics.CustomEvent("Main Menu Button");
     }
     public void OnClickRestartBtn()

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -20,11 +21,18 @@ public class LevelTests
         Time.timeScale = 1f;
     }
 
+    const string ToJeep = "click skip|enter ammo|enter map";
+    const string Driving = ToJeep + "|stay carDoor|click enterCar|enter battery|click enterCar";
+    const string AtGirl = Driving + "|stay destination|enter girl";
+
+    /// <summary>Builds the level and runs the commands, one a line or split by '|'.</summary>
     static void Play(params string[] commands)
     {
         Level.Build();
-        foreach (var command in commands) Level.Do(command);
+        foreach (var command in string.Join("|", commands).Split('|')) Level.Do(command);
     }
+
+    static int Gold => PlayerPrefs.GetInt("goldBar");
 
     static bool Active(string name) => GameObject.Find(name);
 
@@ -112,5 +120,103 @@ public class LevelTests
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Active("clip1"));
         Assert.False(Active("spawner1") || Active("pausePanel") || Active("HUD"));
+    }
+
+    [Fact]
+    public void Pickups_CompleteTheirObjectives_AndAreGone()
+    {
+        Play(ToJeep);
+        Assert.False(Active("ammo") || Active("map"));
+        Assert.True(Active("miniMap") && Active("jeep") && Active("spawner3"));
+        Assert.Equal(40, Gold);
+        Level.Do("stay carDoor");
+        Level.Do("click enterCar");
+        Level.Do("enter battery");
+        Assert.False(Active("battery"));
+        Assert.True(CarToFPSSwitcher._instance.isBatteryFound);
+        Assert.Equal(80, Gold);
+    }
+
+    [Fact]
+    public void CarDoor_ShowsTheEnterButtonWhileThePlayerStays_AndHidesItOnLeaving()
+    {
+        Play(ToJeep, "stay carDoor");
+        Assert.True(Active("enterCar"));
+        Level.Do("exit carDoor");
+        Assert.False(Active("enterCar"));
+    }
+
+    [Fact]
+    public void EnterButton_BeforeTheBattery_CompletesObjective3Once()
+    {
+        Play(ToJeep, "stay carDoor|click enterCar|click enterCar");
+        Assert.True(Active("battery"));
+        Assert.Equal(60, Gold);
+    }
+
+    [Fact]
+    public void Car_IsEnteredWithTheBattery_AndLeftWhereTheCarIs()
+    {
+        Play(Driving);
+        Assert.False(Active("Player") || Active("Player Character Model(Clone)"));
+        Assert.True(Active("carControls") && Active("exitCar") && Active("destination"));
+        Level.Do("click exitCar");
+        Assert.False(Active("carControls"));
+        Assert.Equal(GameObject.Find("jeep").transform.position, GameObject.Find("Player").transform.position);
+    }
+
+    [Fact]
+    public void Destination_CompletesObjective6Once()
+    {
+        Play(Driving, "stay destination|stay destination");
+        Assert.False(Active("destination"));
+        Assert.True(Active("girlArea"));
+        Assert.Equal(120, Gold);
+    }
+
+    [Theory]
+    [InlineData("wait 4")]
+    [InlineData("click skip")]
+    public void Girl_PlaysCutscene2_AndItsEndCompletesObjective7(string end)
+    {
+        Play(AtGirl);
+        Assert.True(Active("clip2"));
+        Assert.False(Active("HUD"));
+        Level.Do(end);
+        Assert.True(Active("HUD") && Active("girlMission") && Active("safeZone"));
+        Assert.False(Active("jeep") || Active("girlArea") || Active("cutScenes"));
+        Assert.Equal(140, Gold);
+    }
+
+    [Fact]
+    public void Girl_EnteredTwiceBeforeTheClipEnds_CompletesObjective7Once()
+    {
+        Play(AtGirl, "enter girl|wait 4");
+        Assert.Equal(140, Gold);
+    }
+
+    [Theory]
+    [InlineData("wait 4")]
+    [InlineData("click skip")]
+    public void SafeZone_PlaysTheLastCutscene_AndItsEndShowsTheGameCompletePanel(string end)
+    {
+        Play(AtGirl, "wait 4|enter safeZone");
+        Assert.True(Active("clip3"));
+        Assert.False(Active("HUD"));
+        Level.Do(end);
+        Assert.True(Active("gameComplete") && Active("HUD"));
+        Assert.False(Active("cutScenes"));
+        Assert.Equal(140, Gold);
+    }
+
+    [Fact]
+    public void MainMenuButton_LoadsTheMainMenuScene()
+    {
+        Play("click skip|click pause");
+        int loaded = -1;
+        SceneManager.loader = index => loaded = index;
+        Level.Do("click mainMenu");
+        Assert.Equal(1, loaded);
+        Assert.Equal(1f, Time.timeScale);
     }
 }
