@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
-/// Holds the text fields for the weapon stats panel. No values are assigned yet.
+/// Holds the text fields for the weapon stats panel, which show the current weapon.
 /// </summary>
 public class GameArsenal : MonoBehaviour
 {
@@ -23,6 +23,22 @@ public class GameArsenal : MonoBehaviour
     private Text txt_WeaponMagazine;
 
     private GameWeaponItem currentWeapon;
+    /// <summary>
+    /// Makes the weapon current and shows its stats. Nothing records upgrades bought, so the current
+    /// upgrade count is 0 and the current damage is the default damage.
+    /// </summary>
+    public void ShowWeapon(GameWeaponItem weapon, string weaponName, int upgradesCount, int defaultDamage, int maxDamage, int accuracy, int range, int magazine)
+    {
+        currentWeapon = weapon;
+        txt_WeaponName.text = weaponName;
+        txt_TotalWeponUpgradeCount.text = upgradesCount.ToString();
+        txt_CurrentWeaponUpgradeCount.text = "0";
+        txt_CurrentWeaponDamage.text = defaultDamage.ToString();
+        txt_MaxWeaponDamage.text = maxDamage.ToString();
+        txt_WeaponAccuracy.text = accuracy.ToString();
+        txt_WeaponRange.text = range.ToString();
+        txt_WeaponMagazine.text = magazine.ToString();
+    }
 	// Use this for initialization
 	void Start ()
     {

@@ -43,6 +43,7 @@ public class GameWeaponItem : MonoBehaviour
 	}
     void OnWeaponUpgrades()
     {
+        FindObjectOfType<GameArsenal>().ShowWeapon(this, weaponName, weaponUpgradesCount, weaponDefaultDamage, weaponMaxDamage, weaponAccuracy, weaponRange, weaponMagazine);
 
     }
 }

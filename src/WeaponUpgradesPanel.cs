@@ -23,8 +23,7 @@ public class WeaponUpgradesPanel : MonoBehaviour
 	}
     public void InitWeaponUpgraeScreen(int count,Sprite weapon)
     {
-        // With <=, count 5 creates 6 items.
-        for (int i = 0; i <= count; i++)
+        for (int i = 0; i < count; i++)
         {
             GameObject G = Instantiate(upgradeItem);
             // Passing false keeps the prefab's local layout instead of its world position, as UI

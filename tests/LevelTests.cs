@@ -29,7 +29,7 @@ public class LevelTests
     static void Play(params string[] commands)
     {
         Level.Build();
-        foreach (var command in string.Join("|", commands).Split('|')) Level.Do(command);
+        foreach (var command in string.Join("|", commands).Split('|', StringSplitOptions.RemoveEmptyEntries)) Level.Do(command);
     }
 
     static int Gold => PlayerPrefs.GetInt("goldBar");
@@ -218,5 +218,24 @@ public class LevelTests
         Level.Do("click mainMenu");
         Assert.Equal(1, loaded);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void UpgradesButton_ShowsThatWeaponsStatsInTheArsenal()
+    {
+        Play("click pistolUpgrades");
+        Assert.Contains("txt_WeaponName: \"pistol\"\ntxt_TotalWeponUpgradeCount: \"4\"\ntxt_CurrentWeaponUpgradeCount: \"0\"\n" +
+            "txt_CurrentWeaponDamage: \"20\"\ntxt_MaxWeaponDamage: \"45\"\ntxt_WeaponAccuracy: \"60\"\ntxt_WeaponRange: \"30\"\n" +
+            "txt_WeaponMagazine: \"12\"", Level.Show().Replace("\r", ""));
+        Level.Do("click rifleUpgrades");
+        Assert.Equal("rifle", TextOf("txt_WeaponName"));
+        Assert.Equal("35", TextOf("txt_CurrentWeaponDamage"));
+    }
+
+    [Fact]
+    public void UpgradesPanel_MakesAsManyItemsAsAsked()
+    {
+        Play();
+        Assert.Contains("upgradeItem(Clone) x5", Level.Show());
     }
 }
