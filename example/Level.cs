@@ -76,7 +76,7 @@ public static class Level
         car.carPos = gc.jeep.transform;
         Trigger<CarDoorScript>("carDoor", gc.jeep);
 
-        Trigger<PickableItems>("ammo").objective = ObjectiveItems.FindAmmo1;
+        Pickup("ammo", ObjectiveItems.FindAmmo1, true);
         gc.miniMapObject = Pickup("map", ObjectiveItems.FindMap2);
         gc.battery = Pickup("battery", ObjectiveItems.FindKey4);
         gc.objective6 = Trigger<DestinationReached>("destination", null, false).gameObject;
@@ -173,9 +173,9 @@ public static class Level
         return g.AddComponent<T>();
     }
 
-    static GameObject Pickup(string name, ObjectiveItems objective)
+    static GameObject Pickup(string name, ObjectiveItems objective, bool active = false)
     {
-        var item = Trigger<PickableItems>(name, null, false);
+        var item = Trigger<PickableItems>(name, null, active);
         item.objective = objective;
         return item.gameObject;
     }
