@@ -12,6 +12,7 @@ public class CarToFPSSwitcher : MonoBehaviour
     public static CarToFPSSwitcher _instance;
     public bool isBatteryFound;
     public bool firstReached;
+    public bool firstEntered;
     
     public GameObject[] rckItems;
     public GameObject[] fpsItems;
@@ -33,8 +34,8 @@ public class CarToFPSSwitcher : MonoBehaviour
         carEnterButton.SetActive(false);
     }
     /// <summary>
-    /// Once the battery is found, this enters the car and completes objective 5. Before that, the
-    /// first press completes objective 3 and reveals the battery.
+    /// Once the battery is found, this enters the car, and the first entry completes objective 5.
+    /// Before that, the first press completes objective 3 and reveals the battery.
     /// </summary>
     public void OnCarEnterBtnFn()
     {
@@ -52,7 +53,12 @@ public class CarToFPSSwitcher : MonoBehaviour
             }
             carExitButton.SetActive(true);
             GameController.instance.fader.GetComponent<Animator>().Play("FaderAnim");
-            GameController.instance.Objective5Complete();
+            if (!firstEntered)
+            {
+                // Records the first entry with the battery, so objective 5 completes once.
+                firstEntered = true;
+                GameController.instance.Objective5Complete();
+            }
             if(FindObjectOfType<NPCSpawner>().huntPlayer = true)
             {
                 FindObjectOfType<NPCSpawner>().huntPlayer = false;

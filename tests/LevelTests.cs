@@ -163,6 +163,10 @@ public class LevelTests
         Level.Do("click exitCar");
         Assert.False(Active("carControls"));
         Assert.Equal(GameObject.Find("jeep").transform.position, GameObject.Find("Player").transform.position);
+        Level.Do("stay carDoor");
+        Level.Do("click enterCar");
+        Assert.True(Active("carControls"));
+        Assert.Equal(100, Gold);
     }
 
     [Fact]
