@@ -30,7 +30,7 @@ public class UIController : MonoBehaviour
     void Start()
     {
         // Cash and gold are read from PlayerPrefs, and a missing key shows 0.
-        cashText.text = PlayerPrefs.GetInt("dollars").ToString();
+        cashText.text = PlayerPrefs.GetInt(GameConfiguration.gameCashKey).ToString();
         goldText.text = PlayerPrefs.GetInt("goldBar").ToString();
     }
     public void OnClickPauseBtn()
